@@ -1,0 +1,120 @@
+using UnityEngine;
+
+public class Extension : MonoBehaviour {
+
+
+    /// <summary>
+    /// 按与指定位置的距离排序
+    /// </summary>
+    /// <param name="_aArray">Transform array.</param>
+    /// <param name="_aPosition">Reference position.</param>
+    public static void SortArray(Transform[] _aArray, Vector3 _aPosition)
+    {
+        // Sorts ascending by squared distance to _aPosition, nearest first. Squared lengths keep
+        // the same order without a square root.
+        System.Array.Sort(_aArray, delegate (Transform _trans1, Transform _trans2) 
+        {
+            var distanceSqr1 = (_trans1.position - _aPosition).sqrMagnitude;
+            var distanceSqr2 = (_trans2.position - _aPosition).sqrMagnitude;
+            return (int)(distanceSqr1 - distanceSqr2);
+        });
+    }
+
+    /// <summary>
+    /// 计算两向量角度
+    /// </summary>
+    /// <param name="_point1"></param>
+    /// <param name="_point2"></param>
+    /// <returns></returns>
+    public static float GetAngleFromTwoPoints(Vector3 _point1, Vector3 _point2)
+    {
+        // A positive cross z means _point2 lies counterclockwise from _point1 in the XY plane,
+        // giving 0 to 180. Otherwise the result is 360 minus the angle. Example: (1,0,0) to
+        // (0,1,0) gives 90, and the reverse gives 270.
+        if (Vector3.Cross(_point1, _point2).z > 0)
+        {
+            return Vector3.Angle(_point1, _point2);
+        }
+        else
+        {
+            return 360 - Vector3.Angle(_point1, _point2);
+        }
+    }
+
+
+    /// <summary>
+    /// 计算由于等级关卡数值成长的成长值
+    /// </summary>
+    /// <param name="_properText"></param>
+    /// <param name="_level"></param>
+    /// <param name="_baseValue"></param>
+    /// <returns></returns>
+    public static float CalculateValueGrowByCurrentLevel(string _properText, int _level, float _baseValue)
+    {
+        // _properText holds comma-separated pairs of level limit and growth rate, such as
+        // "10,0.1,20,0.2". Every entry must parse as a number, or Parse throws. Example with base
+        // 100: level 5 gives (1+0.1*5)*100 = 150, and level 15 gives (1+0.1*10)*100 +
+        // 0.2*(15-10)*100 = 300.
+        var temp = _properText.Split(new char[] { ',' });
+        var speedGrow = 0f;
+        if(temp!=null&&temp.Length>0)
+        {
+            for(int i=0;i<temp.Length;i++)
+            {
+                if(i%2==0)
+                {
+                    if(i==0&&_level<=int.Parse(temp[i]))
+                    {
+                        speedGrow = (1 + float.Parse(temp[i + 1]) * _level) * _baseValue;
+                        return speedGrow;
+                    }
+                    else if(_level>int.Parse(temp[i])&&i<temp.Length-2)
+                    {
+                        speedGrow += (1 + float.Parse(temp[i + 1]) * int.Parse(temp[i])) * _baseValue;
+                        if(_level<=int.Parse(temp[i+2]))
+                        {
+                            speedGrow += float.Parse(temp[i + 3]) * (_level - int.Parse(temp[i])) * _baseValue;
+                            return speedGrow;
+                        }
+                       
+                    }
+                    else if(_level>=int.Parse(temp[temp.Length-2]))
+                    {
+
+                        if (i < temp.Length - 2)
+                        {
+                            speedGrow += (1 + float.Parse(temp[i + 1]) * int.Parse(temp[i])) * _baseValue;
+                        }
+                        else
+                        {
+                            speedGrow += (1 + float.Parse(temp[i + 1]) * int.Parse(temp[i])) * _baseValue + float.Parse(temp[i + 1]) * (_level - int.Parse(temp[i])) * _baseValue;
+                            return speedGrow;
+                        }
+                    }
+                }
+            }
+         
+        }
+        return 0f;
+    }
+
+    /// <summary>
+    /// 从两个区间里获取不连续性的数值
+    /// </summary>
+    /// <param name="_minersMin"></param>
+    /// <param name="_minersMax"></param>
+    /// <param name="_maximunMin"></param>
+    /// <param name="_maximunMax"></param>
+    /// <returns></returns>
+    public static float GetRandomFromNotContinueNum(float _minersMin,float _minersMax,float _maximunMin,float _maximunMax)
+    {
+        // Draws across the whole span, from the low range's minimum to the high range's maximum.
+        // Unity's float Random.Range includes both ends.
+        var temp = Random.Range(_minersMin, _maximunMax);
+        if(temp>=_minersMax&&temp<=_maximunMin)
+        {
+            GetRandomFromNotContinueNum(_minersMin, _minersMax, _maximunMin, _maximunMax);
+        }
+        return temp;
+    }
+}

@@ -1,0 +1,73 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+
+[AddComponentMenu("UI/Effects/Gradient")]
+public class Gradient : BaseMeshEffect
+{
+    [SerializeField]
+    private Color32 topColor = Color.white; // 上部顏色
+
+    [SerializeField]
+    private Color32 bottomColor = Color.black; // 底部顏色
+
+    public override void ModifyMesh(VertexHelper vh)
+    {
+        if (!this.IsActive())
+        {
+            return;
+        }
+
+        // Flattening into the vertex stream and writing it back as triangles lets every vertex be
+        // recoloured. Clear comes first so the geometry is not added twice.
+        List<UIVertex> vertexList = new List<UIVertex>();
+        vh.GetUIVertexStream(vertexList);
+
+        int count = vertexList.Count;
+        ApplyGradient(vertexList, 0, count);
+        vh.Clear();
+        vh.AddUIVertexTriangleStream(vertexList);
+    }
+
+    // 垂直渐變
+    private void ApplyGradient(List<UIVertex> vertexList, int start, int end)
+    {
+        if (vertexList.Count == 0)
+        {
+            return;
+        }
+
+        // Both bounds start at the first vertex and only widen, so the gradient spans this mesh's
+        // own height.
+        UIVertex uiVertex = vertexList[0];
+        float bottomY = uiVertex.position.y;
+        UIVertex uiVertex2 = vertexList[0];
+        float topY = uiVertex2.position.y;
+
+        for (int i = start; i < end; ++i)
+        {
+            UIVertex v = vertexList[i];
+            float y = v.position.y;
+            if (y > topY)
+            {
+                topY = y;
+            }
+            else if (y < bottomY)
+            {
+                bottomY = y;
+            }
+        }
+
+        float uiElementHeight = topY - bottomY;
+
+        for (int i = start; i < end; ++i)
+        {
+            UIVertex uiVertex3 = vertexList[i];
+            // With bottomY -50 and topY 50, a vertex at y 0 gets t = 0.5, halfway between
+            // bottomColor and topColor.
+            uiVertex3.color = Color32.Lerp(bottomColor, topColor, (uiVertex3.position.y - bottomY) / uiElementHeight);
+            vertexList[i] = uiVertex3;
+        }
+    }
+}
