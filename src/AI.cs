@@ -7,7 +7,7 @@ using System.Collections;
 public class AI : MonoBehaviour
 {
 	public WayPoint[] autoWayPoints;
-	public AIState currentAIState = AIState.Patrol;
+	public AIState currentAIState = AIState.AI_Patrol;
 	public Vector3 aiTargetPos;
 	public int currentPoint;
 	private bool reverseMove;

@@ -33,11 +33,6 @@ public enum ItemPrefabShowType
     Prefab,
     Path,
 }
-public interface IDownTexture
-{
-    bool IsActive();
-    void TextureComplete(string url, UnityEngine.Texture2D data);
-}
 //攻击类型
 public enum DamageType
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Extension : MonoBehaviour {
+public static class Extension {
 
 
     /// <summary>
@@ -49,7 +49,7 @@ public class Extension : MonoBehaviour {
     /// <param name="_level"></param>
     /// <param name="_baseValue"></param>
     /// <returns></returns>
-    public static float CalculateValueGrowByCurrentLevel(string _properText, int _level, float _baseValue)
+    public static float CalculateValueGrowByCurrentLevel(this string _properText, int _level, float _baseValue)
     {
         // _properText holds comma-separated pairs of level limit and growth rate, such as
         // "10,0.1,20,0.2". Every entry must parse as a number, or Parse throws. Example with base
@@ -113,8 +113,31 @@ public class Extension : MonoBehaviour {
         var temp = Random.Range(_minersMin, _maximunMax);
         if(temp>=_minersMax&&temp<=_maximunMin)
         {
-            GetRandomFromNotContinueNum(_minersMin, _minersMax, _maximunMin, _maximunMax);
+            return GetRandomFromNotContinueNum(_minersMin, _minersMax, _maximunMin, _maximunMax);
         }
         return temp;
+    }
+
+    /// <summary>
+    /// 从缓存池取出预制体的实例并放到指定位置，池中不够时动态生成
+    /// </summary>
+    /// <param name="_prefab"></param>
+    /// <param name="_position"></param>
+    /// <returns></returns>
+    public static GameObject Spawn(this GameObject _prefab, Vector3 _position)
+    {
+        // The group holds no '_', since ReSpawn splits "TAG:group_key" at the first '_'.
+        GameObject go = UResourceManager.DynamicSpawn(new UResourceItem("Spawn", _prefab.name, _prefab, 0, true));
+        go.transform.position = _position;
+        return go;
+    }
+
+    /// <summary>
+    /// 回收到缓存池
+    /// </summary>
+    /// <param name="_obj"></param>
+    public static void Recycle(this GameObject _obj)
+    {
+        UResourceManager.ReSpawn(_obj);
     }
 }

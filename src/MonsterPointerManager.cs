@@ -132,8 +132,8 @@ public class MonsterPointerManager : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Spawning runs only while the state is Game_Start_CG.
-		if (CommonDefine.CurrentGameState != Game_State.Game_Start_CG)
+		// Spawning runs only while the state is Game_Run.
+		if (CommonDefine.CurrentGameState != Game_State.Game_Run)
 			return;
 
 		if (openSpawn) {

@@ -6,3 +6,4 @@ using UnityEngine.UI;
 public delegate void OnManagerUpdate();
 public delegate void OnResourceLoadOverEventHandle();
 public delegate void OnResourceLoadingEventHandle(float progress);
+public delegate void CallBack_Void();

@@ -139,16 +139,16 @@ public class Player : MonoBehaviour
 	/// </summary>
 	void Update ()
 	{
-		// Swipes are read in both Game_Start and Game_Start_CG, but spin, damage and the end check
-		// only in Game_Start_CG.
-		if (CommonDefine.CurrentGameState != Game_State.Game_Start_CG && CommonDefine.CurrentGameState != Game_State.Game_Start)
+		// Swipes are read in both Game_Start and Game_Run, but spin, damage and the end check
+		// only in Game_Run.
+		if (CommonDefine.CurrentGameState != Game_State.Game_Run && CommonDefine.CurrentGameState != Game_State.Game_Start)
 			return;
 
 		//手指滑动获取旋转速度
 		FingerSlideSpin ();
 
 		//检测是否当前游戏结束
-		if (CommonDefine.CurrentGameState != Game_State.Game_Start_CG)
+		if (CommonDefine.CurrentGameState != Game_State.Game_Run)
 			return;
 		if (Input.GetKey(KeyCode.Q))
         {

@@ -3,17 +3,6 @@ using System.Collections.Generic;
 using System;
 
 /// <summary>
-/// 加载完成回调
-/// </summary>
-/// <param name="progress">加载进度</param>
-public delegate void OnResourceLoadingEventHandle(float progress);
-
-/// <summary>
-/// 页面加载完成回调
-/// </summary>
-public delegate void OnResourceLoadOverEventHandle();
-
-/// <summary>
 /// 缓存池管理器 
 /// </summary>
 public class UResourceManager : Singleton<UResourceManager>

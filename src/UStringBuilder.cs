@@ -8,7 +8,10 @@ using UnityEngine.UI;
 /// </summary>
 public class UStringBuilder
 {
-    public string baseString;
+    public string baseString
+    {
+        get { return builder.ToString(); }
+    }
 
     public StringBuilder builder;
 
@@ -22,9 +25,6 @@ public class UStringBuilder
     {
         // Capacity and max capacity are equal, so appending beyond len throws instead of growing.
         builder = new StringBuilder(len, len);
-        // Reads the private backing string by reflection; this works only on runtimes whose
-        // StringBuilder has an "_str" field.
-        baseString = (string)builder.GetType().GetField("_str", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(builder);
     }
 
     public void Clear()

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 回收节点
+/// </summary>
+public class RecycleObject : MonoBehaviour
+{
+}
