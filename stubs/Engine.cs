@@ -139,10 +139,10 @@ namespace UnityEngine
             {
                 for (Transform t = transform; t != null; t = t.parent)
                 {
-                    if (!t.gameObject.m_active)
+                    if (!t.gameObject.m_active || t.gameObject.isAsset)
                         return false;
                 }
-                return !isAsset && !destroyed;
+                return !destroyed;
             }
         }
 
@@ -172,6 +172,7 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
+            Cloner.EmptySerializedLists(c);
             components.Add(c);
             if (activeInHierarchy)
                 Host.Wake(c);
@@ -767,6 +768,24 @@ namespace UnityEngine
             foreach (Transform child in st.children)
                 CopyTree(child.gameObject, t, map);
             return go;
+        }
+
+        /// <summary>Serialized list and array fields start empty, not null, as Unity's serializer leaves them.</summary>
+        internal static void EmptySerializedLists(Component c)
+        {
+            for (Type type = c.GetType(); type.Assembly != typeof(Cloner).Assembly; type = type.BaseType)
+            {
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized;
+                    if (!serialized || f.GetValue(c) != null)
+                        continue;
+                    if (f.FieldType.IsArray)
+                        f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                        f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                }
+            }
         }
 
         internal static void CopyFields(object from, object to, Dictionary<object, object> map)

@@ -6,7 +6,7 @@ public class ComponentTests
     [Fact]
     public void RotateTestTurnsAboutZ()
     {
-        Host.Reset();
+        TestEngine.Fresh();
         GameObject go = new GameObject("rotor");
         RotateTest rotor = go.AddComponent<RotateTest>();
         rotor.rotateSpeed = 90f;

@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A clean engine for each test: no scene, time 0, empty PlayerPrefs in a new temporary folder, and
+/// the game's static state (resource pool, game state, sprite cache, ad callback) as at start-up.
+/// </summary>
+public static class TestEngine
+{
+    public static void Fresh()
+    {
+        Host.Reset();
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "spin-tests-" + Guid.NewGuid().ToString("N")));
+        Environment.SetEnvironmentVariable("GMGSDK_PROMOTIONS", null);
+        GMGSDK.resultCode = AdPlayResultCode.Success;
+        GMGSDK.records.Clear();
+        foreach (Type type in new[] { typeof(UTools), typeof(UResourceManager), typeof(CommonDefine), typeof(ImageUtil), typeof(IOSADManager), typeof(TextureTool) })
+        {
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (!f.IsLiteral && !f.IsInitOnly)
+                    f.SetValue(null, null);
+            }
+            if (type.TypeInitializer != null)
+                type.TypeInitializer.Invoke(null, null);
+        }
+    }
+}
