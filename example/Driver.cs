@@ -95,12 +95,15 @@ public class Driver
         Input.mousePosition = new Vector3(x, y, 0f);
     }
 
-    /// <summary>Presses the n-th active button or toggle of that name (a copy's "(Clone)" aside) as a finger would.</summary>
+    /// <summary>
+    /// Presses the n-th active, shown button or toggle of that name (a copy's "(Clone)" aside) as a
+    /// finger would, then lets the UI's animations run.
+    /// </summary>
     bool Tap(string name, int n)
     {
         foreach (Selectable s in UnityEngine.Object.FindObjectsOfType<Selectable>())
         {
-            if (s.gameObject.name.Replace("(Clone)", string.Empty) != name || --n > 0)
+            if (s.gameObject.name.Replace("(Clone)", string.Empty) != name || !OnScreen(s.transform) || --n > 0)
                 continue;
             Vector3 at = s.transform.position;
             SetTouch(at.x, at.y, TouchPhase.Began);
@@ -115,7 +118,7 @@ public class Driver
                 else if (s is Toggle)
                     ((Toggle)s).isOn = !((Toggle)s).isOn;
             }
-            Host.Frame();
+            Host.Run(0.5f);
             return true;
         }
         output.WriteLine("no active button " + name);
@@ -139,6 +142,14 @@ public class Driver
         output.Write(sb.ToString());
     }
 
+    /// <summary>Whether the centre of a UI object is on the screen and it is not scaled to nothing.</summary>
+    static bool OnScreen(Transform t)
+    {
+        Vector3 at = t.position;
+        Vector3 scale = t.lossyScale;
+        return scale.x != 0f && scale.y != 0f && at.x >= 0f && at.x <= Screen.width && at.y >= 0f && at.y <= Screen.height;
+    }
+
     static void PrintUI(Transform t, int depth, StringBuilder sb)
     {
         if (!t.gameObject.activeSelf || t.localScale.x == 0f || t.localScale.y == 0f)
@@ -153,8 +164,7 @@ public class Driver
             shown = "[" + image.sprite.name + (image.fillAmount < 1f ? string.Format(CultureInfo.InvariantCulture, " {0:0%}", image.fillAmount) : string.Empty) + "]";
         else if (raw != null && raw.texture != null)
             shown = "[picture]";
-        Vector3 at = t.position;
-        if (shown != null && at.x >= 0f && at.x <= Screen.width && at.y >= 0f && at.y <= Screen.height)
+        if (shown != null && OnScreen(t))
             sb.Append(' ', depth * 2).Append(t.gameObject.name.Replace("(Clone)", string.Empty).Split(" TAG:")[0]).Append(": ").AppendLine(shown);
         for (int i = 0; i < t.childCount; i++)
             PrintUI(t.GetChild(i), depth + 1, sb);

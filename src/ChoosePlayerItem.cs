@@ -45,6 +45,7 @@ public class ChoosePlayerItem : MonoBehaviour {
         if (CoinManager.instance.GetCurrentCoin() >= playerInfo.Price)
         {
             CoinManager.instance.ReduceCurrentCoin(playerInfo.Price);
+            GameController.instance.CoinShow();
             // Coins are spent before the unlock flag is set; Refresh afterwards updates the
             // buttons.
             playerInfo.IsUnlock = true;

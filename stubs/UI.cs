@@ -27,7 +27,13 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
+        private float m_fillAmount = 1f;
+
+        public float fillAmount
+        {
+            get { return m_fillAmount; }
+            set { m_fillAmount = Mathf.Clamp01(value); }
+        }
 
         public float preferredWidth => sprite != null ? sprite.rect.width : 0f;
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -26,8 +27,16 @@ public static class TestEngine
                 if (!f.IsLiteral && !f.IsInitOnly)
                     f.SetValue(null, null);
             }
+            // ConstructorInfo.Invoke no longer re-runs a type initializer that has already run
+            // (.NET 10), so the static constructor is called through IL.
             if (type.TypeInitializer != null)
-                type.TypeInitializer.Invoke(null, null);
+            {
+                DynamicMethod rerun = new DynamicMethod("Rerun" + type.Name, null, Type.EmptyTypes, type, true);
+                ILGenerator il = rerun.GetILGenerator();
+                il.Emit(OpCodes.Call, type.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                ((Action)rerun.CreateDelegate(typeof(Action)))();
+            }
         }
     }
 }
