@@ -519,7 +519,11 @@ namespace UnityEngine
         {
             DG.Tweening.DOTween.KillAll();
             foreach (GameObject go in scene.ToArray())
+            {
                 go.destroyed = true;
+                foreach (Component c in go.components)
+                    c.destroyed = true;
+            }
             scene.Clear();
             coroutines.Clear();
             pendingDestroy.Clear();
@@ -638,10 +642,10 @@ namespace UnityEngine
                 Activate(child.gameObject);
         }
 
+        // Called for an object that was active in the hierarchy (SetActive(false) has already
+        // cleared its own flag); children that were inactive themselves are skipped.
         internal static void Deactivate(GameObject go)
         {
-            if (!go.m_active)
-                return;
             foreach (Component c in go.components.ToArray())
             {
                 if (c is Behaviour)
@@ -653,7 +657,10 @@ namespace UnityEngine
                     co.done = true;
             }
             foreach (Transform child in go.transform.children.ToArray())
-                Deactivate(child.gameObject);
+            {
+                if (child.gameObject.m_active)
+                    Deactivate(child.gameObject);
+            }
         }
 
         static void DestroyPending()
