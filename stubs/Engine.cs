@@ -777,6 +777,11 @@ namespace UnityEngine
             return go;
         }
 
+        static bool Serialized(FieldInfo f)
+        {
+            return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false);
+        }
+
         /// <summary>Serialized list and array fields start empty, not null, as Unity's serializer leaves them.</summary>
         internal static void EmptySerializedLists(Component c)
         {
@@ -784,7 +789,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized;
+                    bool serialized = Serialized(f);
                     if (!serialized || f.GetValue(c) != null)
                         continue;
                     if (f.FieldType.IsArray)
@@ -802,7 +807,7 @@ namespace UnityEngine
                 bool engineType = type.Assembly == typeof(Cloner).Assembly;
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized;
+                    bool serialized = Serialized(f);
                     if (engineType ? f.Name == "awoken" || f.Name == "enableSent" || f.Name == "started" : !serialized)
                         continue;
                     if (!engineType && typeof(Delegate).IsAssignableFrom(f.FieldType))
@@ -838,7 +843,7 @@ namespace UnityEngine
             }
             if (value.GetType().IsValueType)
                 return value;
-            if ((!value.GetType().IsSerializable && value.GetType().Assembly != typeof(Cloner).Assembly) || value.GetType().Assembly == typeof(object).Assembly || value.GetType().GetConstructor(Type.EmptyTypes) == null)
+            if ((!value.GetType().IsDefined(typeof(SerializableAttribute), false) && value.GetType().Assembly != typeof(Cloner).Assembly) || value.GetType().Assembly == typeof(object).Assembly || value.GetType().GetConstructor(Type.EmptyTypes) == null)
                 return value;
             object clone = Activator.CreateInstance(value.GetType());
             for (Type type = value.GetType(); type != null && type != typeof(object); type = type.BaseType)
