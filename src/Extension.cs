@@ -53,8 +53,8 @@ public static class Extension {
     {
         // _properText holds comma-separated pairs of level limit and growth rate, such as
         // "10,0.1,20,0.2". Every entry must parse as a number, or Parse throws. Example with base
-        // 100: level 5 gives (1+0.1*5)*100 = 150, and level 15 gives (1+0.1*10)*100 +
-        // 0.2*(15-10)*100 = 300.
+        // 100: level 5 gives (1+0.1*5)*100 = 150, level 15 gives (1+0.1*10)*100 +
+        // 0.2*(15-10)*100 = 300, and level 25 gives (1+0.1*10)*100 + 0.2*(25-10)*100 = 500.
         var temp = _properText.Split(new char[] { ',' });
         var speedGrow = 0f;
         if(temp!=null&&temp.Length>0)
@@ -87,7 +87,8 @@ public static class Extension {
                         }
                         else
                         {
-                            speedGrow += (1 + float.Parse(temp[i + 1]) * int.Parse(temp[i])) * _baseValue + float.Parse(temp[i + 1]) * (_level - int.Parse(temp[i])) * _baseValue;
+                            // Past the last bound the last rate goes on from the value reached at the bound before it.
+                            speedGrow += i == 0 ? (1 + float.Parse(temp[i + 1]) * _level) * _baseValue : float.Parse(temp[i + 1]) * (_level - int.Parse(temp[i - 2])) * _baseValue;
                             return speedGrow;
                         }
                     }

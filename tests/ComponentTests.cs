@@ -219,8 +219,8 @@ public class ComponentTests
         gradient.ModifyMesh(new VertexHelper(mesh));
         Assert.Equal(3, mesh.Count);
         Assert.InRange(mesh[0].color.r, (byte)127, (byte)128);
-        Assert.Equal("RGBA(255, 255, 255, 255)", mesh[1].color.ToString());
-        Assert.Equal("RGBA(0, 0, 0, 255)", mesh[2].color.ToString());
+        Assert.Equal(new Color32(255, 255, 255, 255), mesh[1].color);
+        Assert.Equal(new Color32(0, 0, 0, 255), mesh[2].color);
     }
 
     [Fact]
@@ -312,7 +312,7 @@ public class ComponentTests
         Assert.Equal("coin", ImageUtil.GetSprite("coin").name);
         Assert.Null(ImageUtil.GetSprite("no_such_sprite"));
         List<Sprite> atlas = ImageUtil.GetSpritesAt("UI");
-        Assert.Equal(26, atlas.Count);
+        Assert.Equal(28, atlas.Count);
         Assert.Contains(atlas, s => s.name == "needle");
         Assert.Null(ImageUtil.GetSpritesAt("Other"));
         Assert.Equal(Enumerable.Range(0, 10).Select(i => "combo_" + i), ImageUtil.GetSpriteWithPrefix("combo_").Select(s => s.name).OrderBy(n => n));

@@ -20,7 +20,12 @@ public static class TestEngine
         Environment.SetEnvironmentVariable("GMGSDK_PROMOTIONS", null);
         GMGSDK.resultCode = AdPlayResultCode.Success;
         GMGSDK.records.Clear();
-        foreach (Type type in new[] { typeof(UTools), typeof(UResourceManager), typeof(CommonDefine), typeof(ImageUtil), typeof(IOSADManager), typeof(TextureTool) })
+        Type[] types = { typeof(UTools), typeof(UResourceManager), typeof(CommonDefine), typeof(ImageUtil), typeof(IOSADManager), typeof(TextureTool) };
+        // The first run's own initializers go first, so a lazy one cannot run again after the reset
+        // (UResourceManager's would hook its update into UTools a second time).
+        foreach (Type type in types)
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+        foreach (Type type in types)
         {
             foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
             {
