@@ -320,24 +320,4 @@ public class ComponentTests
         image.SetSprite("finger");
         Assert.Equal("finger", image.sprite.name);
     }
-
-    [Fact]
-    public void TextureToolDownloadsFileUrlAndAnswersReceiver()
-    {
-        TestEngine.Fresh();
-        string file = Path.Combine(Application.persistentDataPath, "icon.png");
-        byte[] bytes = { 137, 80, 78, 71, 1, 2, 3 };
-        File.WriteAllBytes(file, bytes);
-        string url = "file://" + file;
-        TextureReceiver receiver = new TextureReceiver();
-        TextureTool.DownTexture(url, receiver);
-        Assert.Empty(receiver.got);
-        Host.Run(0.2f);
-        Assert.Single(receiver.got);
-        Assert.Equal(url, receiver.got[0].Key);
-        Assert.Equal(bytes, receiver.got[0].Value.EncodeToPNG());
-        TextureTool.DownTexture(url, receiver);
-        Assert.Equal(2, receiver.got.Count);
-        Assert.Same(receiver.got[0].Value, receiver.got[1].Value);
-    }
 }

@@ -112,9 +112,15 @@ public class RuleTests
         byte[] bytes = { 137, 80, 78, 71, 9, 8, 7 };
         File.WriteAllBytes(file, bytes);
         string url = "file://" + file;
-        TextureTool.DownTexture(url, new TextureReceiver());
+        TextureReceiver first = new TextureReceiver();
+        TextureTool.DownTexture(url, first);
+        Assert.Empty(first.got);
         Host.Run(0.2f);
+        Assert.Equal(bytes, first.got.Single().Value.EncodeToPNG());
         Assert.Equal(bytes, File.ReadAllBytes(Application.persistentDataPath + "/ImageCache/" + url.GetHashCode()));
+        // A texture already loaded is answered at once.
+        TextureTool.DownTexture(url, first);
+        Assert.Equal(2, first.got.Count);
         // With the source gone, a new TextureTool (as on the next launch) answers from the cache file.
         File.Delete(file);
         Object.Destroy(GameObject.Find("TextureTool"));

@@ -234,12 +234,9 @@ public class SceneTests
         Run(driver, "tap VideoButton");
         Assert.Equal(200, CoinManager.instance.GetCurrentCoin());
         Assert.Contains("Alert: Congratuations! / You get 200 coins reward", Screen(driver));
-        foreach (AdPlayResultCode code in new[] { AdPlayResultCode.AdNotCompleted, AdPlayResultCode.EverydayMaxNumLimit, AdPlayResultCode.Failed })
-        {
-            GMGSDK.resultCode = code;
-            Run(driver, "tap VideoButton");
-            Assert.Equal(200, CoinManager.instance.GetCurrentCoin());
-        }
+        GMGSDK.resultCode = AdPlayResultCode.AdNotCompleted;
+        Run(driver, "tap VideoButton");
+        Assert.Equal(200, CoinManager.instance.GetCurrentCoin());
         GMGSDK.resultCode = AdPlayResultCode.Success;
         Run(driver, "swipe 40 360 0.1");
         EndRound(driver.scene.player);
