@@ -490,7 +490,7 @@ namespace UnityEngine
                     Send(b, "Start");
                 }
             }
-            foreach (Behaviour b in LiveBehaviours())
+            foreach (Behaviour b in live)
             {
                 if (b.started && b.isActiveAndEnabled)
                     Send(b, "Update");
@@ -504,7 +504,7 @@ namespace UnityEngine
             }
             coroutines.RemoveAll(c => c.done);
             DG.Tweening.DOTween.Tick(Time.deltaTime);
-            foreach (Behaviour b in LiveBehaviours())
+            foreach (Behaviour b in live)
             {
                 if (b.started && b.isActiveAndEnabled)
                     Send(b, "LateUpdate");

@@ -16,7 +16,7 @@ namespace UnityEngine
             get { return 0.5f; }
         }
 
-        internal float WorldRadius
+        internal virtual float WorldRadius
         {
             get
             {
@@ -56,7 +56,7 @@ namespace UnityEngine
             get { return Mathf.Max(size.x, Mathf.Max(size.y, size.z)) * 0.5f; }
         }
 
-        internal new float WorldRadius
+        internal override float WorldRadius
         {
             get
             {
@@ -148,11 +148,6 @@ namespace UnityEngine
             public bool trigger;
         }
 
-        static float RadiusOf(Collider c)
-        {
-            return c is BoxCollider ? ((BoxCollider)c).WorldRadius : c.WorldRadius;
-        }
-
         static List<Collider> LiveColliders()
         {
             return new List<Collider>(Array.FindAll(Object.FindObjectsOfType<Collider>(), c => c.enabled));
@@ -165,7 +160,7 @@ namespace UnityEngine
             foreach (Collider c in LiveColliders())
             {
                 Vector3 oc = ray.origin - c.transform.position;
-                float r = RadiusOf(c);
+                float r = c.WorldRadius;
                 float b = Vector3.Dot(oc, ray.direction);
                 float disc = b * b - (oc.sqrMagnitude - r * r);
                 if (disc < 0f)
@@ -186,7 +181,7 @@ namespace UnityEngine
 
         public static Collider[] OverlapSphere(Vector3 position, float radius)
         {
-            return LiveColliders().FindAll(c => (c.transform.position - position).magnitude <= radius + RadiusOf(c)).ToArray();
+            return LiveColliders().FindAll(c => (c.transform.position - position).magnitude <= radius + c.WorldRadius).ToArray();
         }
 
         static bool Related(Transform x, Transform y)
@@ -216,7 +211,7 @@ namespace UnityEngine
                     Collider a = all[i], b = all[j];
                     if (Related(a.transform, b.transform))
                         continue;
-                    if ((a.transform.position - b.transform.position).magnitude > RadiusOf(a) + RadiusOf(b))
+                    if ((a.transform.position - b.transform.position).magnitude > a.WorldRadius + b.WorldRadius)
                         continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     string key = Key(a.gameObject, b.gameObject, trigger);
@@ -266,7 +261,7 @@ namespace UnityEngine
         static Collision MakeCollision(Collider other, Collider self)
         {
             Vector3 normal = (self.transform.position - other.transform.position).normalized;
-            ContactPoint cp = new ContactPoint { normal = normal, point = other.transform.position + normal * RadiusOf(other) };
+            ContactPoint cp = new ContactPoint { normal = normal, point = other.transform.position + normal * other.WorldRadius };
             return new Collision { collider = other, contacts = new ContactPoint[] { cp } };
         }
     }
