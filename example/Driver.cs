@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -116,7 +117,7 @@ public class Driver
                 if (s is Button)
                     ((Button)s).onClick.Invoke();
                 else if (s is Toggle)
-                    ((Toggle)s).isOn = !((Toggle)s).isOn;
+                    ((Toggle)s).OnPointerClick(new PointerEventData(EventSystem.current));
             }
             Host.Run(0.5f);
             return true;

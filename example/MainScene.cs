@@ -213,6 +213,7 @@ public class MainScene
         run.upgradeProperty.onValueChanged.AddListener(on => run.OnUpgradePropertyClick());
         run.purchasePlayer = MakeToggle("CharacterTab", bottom.transform, new Vector3(180f, 0f, 0f), "CHARACTERS");
         run.purchasePlayer.onValueChanged.AddListener(on => run.OnPurchasePlayerClick());
+        run.upgradeProperty.group = run.purchasePlayer.group = bottom.AddComponent<ToggleGroup>();
         run.bottomPanel = Make("BottomPanel", bottom.transform, new Vector3(0f, -300f, 0f));
         run.propertyPanel = Make("PropertyPanel", run.bottomPanel.transform, Vector3.zero);
         run.propertyPanel.AddComponent<UpgradeItemControl>();

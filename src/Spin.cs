@@ -233,7 +233,7 @@ public class Spin : MonoBehaviour
     /// <returns></returns>
     private bool InArea()
     {
-        Vector2 a = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
+        Vector2 a = new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y, 0);
         Vector2 b = new Vector3(centerPos.x, centerPos.y, 0);
 
         // radius is compared in screen pixels, since both points are screen coordinates.
@@ -266,6 +266,8 @@ public class Spin : MonoBehaviour
     {
         // This is recomputed every frame so the swipe area follows the character as it walks.
         centerPos = Camera.main.WorldToScreenPoint(transform.position);
+        // Turned top-down like the finger in UpdateSwip, so the drag is measured round the top itself.
+        centerPos.y = Screen.height - centerPos.y;
     }
 
     /// <summary>

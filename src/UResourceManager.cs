@@ -562,7 +562,7 @@ public class UResourceManager : Singleton<UResourceManager>
                 Debug.Log("池中预存对象不足：" + stringBuilder.ToString());
                 //需求数量大于生成数量是 判定为池中对象不足
                 //执行动态生成流程 如果未在声明列表找到该GameObject预制 直接返回null
-                go = CheckDynamicInstantiate(groupName, key);
+                return CheckDynamicInstantiate(groupName, key);
             }
 
         }
@@ -573,7 +573,7 @@ public class UResourceManager : Singleton<UResourceManager>
             Debug.Log(stringBuilder.ToString());
 
             //轻量对象池业务可能会延时加载 暂时不判定该组是否存在 直接执行生成
-            go = CheckDynamicInstantiate(groupName, key);
+            return CheckDynamicInstantiate(groupName, key);
         }
 
         if (null != go)

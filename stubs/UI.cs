@@ -76,6 +76,7 @@ namespace UnityEngine.UI
         }
 
         public ToggleEvent onValueChanged = new ToggleEvent();
+        public ToggleGroup group;
         private bool m_isOn;
 
         public bool isOn
@@ -88,7 +89,37 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_isOn = value;
+                if (value && group != null)
+                {
+                    group.NotifyToggleOn(this);
+                }
                 onValueChanged.Invoke(value);
+            }
+        }
+
+        // A tap flips the toggle, but one of a group that is on stays on and reports true again.
+        public void OnPointerClick(EventSystems.PointerEventData eventData)
+        {
+            if (group != null && m_isOn)
+            {
+                onValueChanged.Invoke(true);
+                return;
+            }
+            isOn = !isOn;
+        }
+    }
+
+    // Turning one of its toggles on turns the others off.
+    public class ToggleGroup : MonoBehaviour
+    {
+        public void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (Toggle other in FindObjectsOfType<Toggle>())
+            {
+                if (other.group == this && other != toggle)
+                {
+                    other.isOn = false;
+                }
             }
         }
     }

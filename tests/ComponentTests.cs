@@ -168,6 +168,14 @@ public class ComponentTests
         Host.Run(5f);
         Assert.InRange(spin.transform.position.z, 4.4f, 5f);
         Assert.Equal(0f, spin.transform.position.x, 3);
+        Vector3 shift = cam.WorldToScreenPoint(spin.transform.position) - new Vector3(360f, 640f, 0f);
+        Assert.True(shift.y > 200f);
+        Mouse(round(360) + shift, false);
+        for (int a = 330; a >= 0; a -= 30)
+        {
+            Mouse(round(a) + shift, true);
+            Assert.Equal(1, spin.direction);
+        }
     }
 
     [Fact]
@@ -287,6 +295,10 @@ public class ComponentTests
         first.Recycle();
         Assert.False(first.activeSelf);
         Assert.Same(first, coin.Spawn(Vector3.zero));
+        GameObject grown = UResourceManager.Spawn("Spawn", "Coin");
+        Assert.Equal(3, UResourceManager.GetSpawnedObjects().Length);
+        grown.Recycle();
+        Assert.DoesNotContain(grown, UResourceManager.GetSpawnedObjects());
     }
 
     [Fact]

@@ -310,10 +310,12 @@ public class SceneTests
         Driver driver = Start();
         GameRunPanel run = GameRunPanel.instance;
         float y = run.bottomUI.transform.localPosition.y;
-        Run(driver, "tap UpgradeTab");
+        Run(driver, "tap CharacterTab");
         Assert.Equal(y + 450f, run.bottomUI.transform.localPosition.y, 1);
         Assert.True(run.maskButton.gameObject.activeSelf);
+        Run(driver, "tap UpgradeTab");
         Assert.True(run.propertyPanel.activeInHierarchy);
+        Assert.False(run.purchassePlayerPanel.activeSelf);
         Run(driver, "tap CharacterTab");
         Assert.True(run.purchassePlayerPanel.activeInHierarchy);
         Assert.False(run.propertyPanel.activeSelf);
@@ -321,6 +323,9 @@ public class SceneTests
         Assert.Equal(y, run.bottomUI.transform.localPosition.y, 1);
         Assert.False(run.bottomPanel.activeSelf);
         Assert.False(run.maskButton.gameObject.activeSelf);
+        Run(driver, "tap CharacterTab");
+        Assert.True(run.purchassePlayerPanel.activeInHierarchy);
+        Assert.True(run.purchasePlayer.isOn);
     }
 
     [Fact]
