@@ -236,7 +236,7 @@ public class MainScene
         GameOverPanel over = overObj.AddComponent<GameOverPanel>();
         Transform panel = overObj.transform;
         MakeText("ScoreLabel", panel, new Vector3(0f, 400f, 0f), "SCORE");
-        over.totalScoreText = MakeText("RoundScore", panel, new Vector3(0f, 300f, 0f), "0");
+        over.totalScoreText = MakeText("TotalScore", panel, new Vector3(0f, 300f, 0f), "0");
         over.scoreText = MakeText("Score", panel, new Vector3(0f, 240f, 0f), "0");
         over.newBest = MakeText("NewBest", panel, new Vector3(0f, 180f, 0f), "NEW BEST!").transform;
         MakeText("CoinsLabel", panel, new Vector3(0f, 80f, 0f), "COINS");

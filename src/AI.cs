@@ -26,8 +26,7 @@ public class AI : MonoBehaviour
 			//路径点切换逻辑
 			if(Vector3.Distance(transform.position,aiTargetPos)<0.0001f){
 				
-				// Ping-pong: at either end the direction flips. With a single waypoint the index
-				// steps outside the array.
+				// Ping-pong: at either end the direction flips. A single waypoint keeps index 0.
 				if(currentPoint == autoWayPoints.Length-1){
 					reverseMove = true;
 				}
@@ -40,6 +39,7 @@ public class AI : MonoBehaviour
 				}else{
 					currentPoint++;
 				}
+				currentPoint = Mathf.Clamp (currentPoint, 0, autoWayPoints.Length - 1);
 				aiTargetPos = autoWayPoints [currentPoint].autoWayPoint;
 				// Detaches the helper so LookAt gives a world facing that is not dragged by this
 				// object's own rotation.

@@ -26,8 +26,7 @@ public class ChoosePlayerItemControl : MonoBehaviour {
 
         playerInfoList = PlayerInfoManager.instance.GetPlayerInfoList();
 
-        // This placeholder object is created in the scene and never used or destroyed.
-        GameObject go=new GameObject();
+        GameObject go=null;
         ChoosePlayerItem _itemControl=null;
         if (playerInfoList != null && playerInfoList.Count > 0)
         {

@@ -16,7 +16,7 @@ public static class Extension {
         {
             var distanceSqr1 = (_trans1.position - _aPosition).sqrMagnitude;
             var distanceSqr2 = (_trans2.position - _aPosition).sqrMagnitude;
-            return (int)(distanceSqr1 - distanceSqr2);
+            return distanceSqr1.CompareTo(distanceSqr2);
         });
     }
 

@@ -46,7 +46,8 @@ public class GameOverPanel : MonoBehaviour {
     {
         int num = ScoreManager.instance.GetTempScore();
         ScoreManager.instance.AddTotalScore(num);
-        totalScoreText.text = ScoreManager.instance.GetTempScore().ToString();
+        scoreText.text = num.ToString();
+        totalScoreText.text = ScoreManager.instance.GetTotalScore().ToString();
         // Each reveal step starts in the completion callback of the step before it: total score,
         // then a possible new best, then coins, then the reward text, the close button and the
         // reward button. Nothing can be tapped until the whole chain has finished.

@@ -281,7 +281,7 @@ public class GameRunPanel : MonoBehaviour {
                 }
                 else
                 {
-                    if (item.localPosition.x < item.localPosition.y)
+                    if (item.localPosition.x > item.localPosition.y)
                     {
                         item.DOLocalMoveX(item.localPosition.x + moveDistance, 0.5f, false);
                     }

@@ -65,8 +65,8 @@ public class Gradient : BaseMeshEffect
         {
             UIVertex uiVertex3 = vertexList[i];
             // With bottomY -50 and topY 50, a vertex at y 0 gets t = 0.5, halfway between
-            // bottomColor and topColor.
-            uiVertex3.color = Color32.Lerp(bottomColor, topColor, (uiVertex3.position.y - bottomY) / uiElementHeight);
+            // bottomColor and topColor. A flat mesh takes bottomColor.
+            uiVertex3.color = Color32.Lerp(bottomColor, topColor, uiElementHeight > 0 ? (uiVertex3.position.y - bottomY) / uiElementHeight : 0f);
             vertexList[i] = uiVertex3;
         }
     }

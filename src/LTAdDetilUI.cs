@@ -59,7 +59,7 @@ public class LTAdDetilUI : MonoBehaviour, IDownTexture {
 
     public void OnClickAdButton()
     {
-        if (m_GameShowData.clickEvt != null)
+        if (m_GameShowData != null && m_GameShowData.clickEvt != null)
         {
             m_GameShowData.clickEvt((int)adPos);
         }

@@ -150,7 +150,7 @@ public class Player : MonoBehaviour
 		//检测是否当前游戏结束
 		if (CommonDefine.CurrentGameState != Game_State.Game_Run)
 			return;
-		if (Input.GetKey(KeyCode.Q))
+		if (Input.GetKeyDown(KeyCode.Q))
         {
 			OnClick ();
         }
@@ -311,7 +311,7 @@ public class Player : MonoBehaviour
 		}
 
 		//UI进度条设置
-		spinRatio = currentSpinSpeed / currentMaxSpin;
+		spinRatio = currentMaxSpin > 0 ? currentSpinSpeed / currentMaxSpin : 0;
 		//不同转速对应的怪物镰刀转速比
 		spinSpeedRate = currentSpinSpeed / maxSpinSpeed;
 		//自转状态

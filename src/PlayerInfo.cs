@@ -68,9 +68,11 @@ public class PlayerInfoManager:MonoBehaviour
                 // Lookup is by list position, not by PlayerID.
                 if (_id == i)
                 {
-                    // The three caches fill only while empty, so they keep the first player
-                    // fetched. A later lookup of another index returns that player but leaves the
-                    // cached properties unchanged.
+                    // The three caches fill only while empty, so they are emptied first and then
+                    // hold the properties of the player fetched last.
+                    propList.Clear();
+                    propertyUpInfo.Clear();
+                    propertyNeedCoin.Clear();
                     AddPlayerPropertyList(infoList[i]);
                     AddPropertyUpInfo(infoList[i]);
                     AddPropertyNeedCoinInfo(infoList[i]);
@@ -109,8 +111,8 @@ public class PlayerInfoManager:MonoBehaviour
     /// <returns></returns>
     public List<PlayerPropertity> GetPlayerPropertyList(PlayerInfo _player)
     {
-        // _player is only checked for null. The same shared list is returned whichever player is
-        // passed.
+        // _player is only checked for null. The shared list holds the player fetched last by
+        // GetPlayerInfoByID, whichever player is passed.
         if (_player != null && propList != null && propList.Count > 0)
         {
             return propList;

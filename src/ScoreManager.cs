@@ -38,6 +38,11 @@ public class ScoreManager : MonoBehaviour {
 		PlayerPrefs.SetInt (totalScore, _num + PlayerPrefs.GetInt (totalScore, 0));
 	}
 
+	public int GetTotalScore()
+	{
+		return PlayerPrefs.GetInt (totalScore, 0);
+	}
+
 	public int GetSingleHighScore()
 	{
 		return PlayerPrefs.GetInt (singleHighScore, 0);

@@ -29,6 +29,7 @@ public class SkillManager : MonoBehaviour
     }
 
     private List<SkillInfo> skillList = new List<SkillInfo>();
+    private Coroutine skill3Coroutine;
 
     // Use this for initialization
     void Start()
@@ -102,10 +103,10 @@ public class SkillManager : MonoBehaviour
 
     private void ReleaseSkillID3()
     {
-        // StopCoroutine with a new enumerator instance matches no running coroutine, so earlier
-        // runs keep going.
-        StopCoroutine(Skill3());
-        StartCoroutine(Skill3());
+        // The running Skill3 is stopped before a new one starts, so runs never overlap.
+        if (skill3Coroutine != null)
+            StopCoroutine(skill3Coroutine);
+        skill3Coroutine = StartCoroutine(Skill3());
     }
 
     //剑气技能

@@ -82,6 +82,7 @@ public class Spin : MonoBehaviour
             }
             else
             {
+                swipEnd = false;
                 Vector2 a = prevPos - centerPos;
                 Vector2 b = pos - centerPos;
 
@@ -109,8 +110,10 @@ public class Spin : MonoBehaviour
         }
         else if (Input.GetMouseButtonUp(0))
         {
-            // A release outside the area sets walking speed to 1 unit per second. The target
-            // changes only if the ray hits an object named "Cube" within 100 units.
+            // A release outside the area ends the drag too and sets walking speed to 1 unit per
+            // second. The target changes only if the ray hits an object named "Cube" within 100
+            // units.
+            swipEnd = true;
             moveSpeed = 1;
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit hit;

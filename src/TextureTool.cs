@@ -199,7 +199,7 @@ public class TextureTool : MonoBehaviour
                     Texture2D texture = null;
                     if (File.Exists(dataVO.Path)) //读取本地
                     {
-                        www = new WWW(dataVO.Path);
+                        www = new WWW("file://" + dataVO.Path);
                         yield return www;
                         if (string.IsNullOrEmpty(www.error))
                         {
@@ -225,6 +225,7 @@ public class TextureTool : MonoBehaviour
                             System.IO.File.WriteAllBytes(dataVO.Path, texture.EncodeToPNG());
                         }
                     }
+                    www.Dispose();
                     dataVO.SendCallback(texture);
                 }
             }

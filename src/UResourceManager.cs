@@ -176,9 +176,8 @@ public class UResourceManager : Singleton<UResourceManager>
     /// <returns></returns>
     private static float GetLoadingPercent()
     {
-        // Divides by the total counted at StartLoad; with nothing pending the total is 0, and
-        // float division then gives NaN, not an exception.
-        return ((float)loadedCount) / ((float)totalLoadCount);
+        // Divides by the total counted at StartLoad; with nothing pending the load is complete.
+        return totalLoadCount == 0 ? 1f : ((float)loadedCount) / ((float)totalLoadCount);
     }
 
     /// <summary>
@@ -348,8 +347,8 @@ public class UResourceManager : Singleton<UResourceManager>
         //唯一回调 把之前的钩子都卸掉
         if (singleCallback)
         {
-            OnResourceLoading -= onLoadingCallback;
-            OnResourceLoadOver -= onLoadOverCallback;
+            OnResourceLoading = null;
+            OnResourceLoadOver = null;
         }
 
         OnResourceLoading += onLoadingCallback;

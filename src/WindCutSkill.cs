@@ -30,7 +30,7 @@ public class WindCutSkill : MonoBehaviour
 
         colliderScale = player.damageCubeCollider.localScale;
 
-        player.damageCubeCollider.localScale = new Vector3(4, 1, 1);
+        player.damageCubeCollider.localScale = new Vector3(colliderScale.x * _radiusRate, colliderScale.y, colliderScale.z);
         player.attackValue = this.damage * _damageRate;
 
         durationTime = _duration;

@@ -160,6 +160,10 @@ public class Zombie : MonoBehaviour
 			return;
 		}
 
+		if (CommonDefine.CurrentGameState != Game_State.Game_Over_CG && Vector3.Distance (transform.position, new Vector3 (player.position.x, transform.position.y, player.position.z)) >= sightRadius) {
+			nextState = EnemyState.Move;
+		}
+
 		RotateAndMoveToPosition ();
 	}
 
@@ -350,6 +354,7 @@ public class Zombie : MonoBehaviour
 
 		//(死亡动画播完之后让他消失)
 		yield return		new WaitForSeconds (0.6f);
+		playerDamage.RemoveFromActiveEnemyList (this);
 		gameObject.Recycle ();
 		//怪物死亡通知怪物管理回收怪物
 		MonsterPointerManager.instance.RemoveInActiveMonster ();

@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics and camera, written here because Unity cannot run on this machine:
 // colliders are spheres round their transform; overlaps that start or end after a frame's updates
-// send OnCollisionEnter/Exit (OnTriggerEnter/Exit when either is a trigger) to both objects.
+// send OnCollisionEnter/Exit (OnTriggerEnter/Exit when either is a trigger) to both objects; as in
+// Unity, a collider that is deactivated, disabled or destroyed sends no exit.
 using System;
 using System.Collections.Generic;
 
@@ -226,7 +227,7 @@ namespace UnityEngine
             }
             foreach (KeyValuePair<string, Contact> pair in contacts)
             {
-                if (!now.ContainsKey(pair.Key))
+                if (!now.ContainsKey(pair.Key) && all.Contains(pair.Value.a) && all.Contains(pair.Value.b))
                     Notify(pair.Value, "Exit");
             }
             contacts = now;

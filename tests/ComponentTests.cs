@@ -152,8 +152,11 @@ public class ComponentTests
         for (int i = 0; i < 10; i++)
             Mouse(round(150), false);
         Assert.InRange(Mathf.DeltaAngle(yaw, spin.transform.eulerAngles.y), -60f, -20f);
+        // A new drag turns the top by the drag itself again.
+        yaw = spin.transform.eulerAngles.y;
         for (int a = 150; a >= 60; a -= 30)
             Mouse(round(a), true);
+        Assert.InRange(Mathf.DeltaAngle(yaw, spin.transform.eulerAngles.y), 80f, 100f);
         yaw = spin.transform.eulerAngles.y;
         for (int i = 0; i < 10; i++)
             Mouse(round(60), false);
@@ -176,6 +179,28 @@ public class ComponentTests
             Mouse(round(a) + shift, true);
             Assert.Equal(1, spin.direction);
         }
+    }
+
+    [Fact]
+    public void CircleDragReleasedOutsideTheAreaLetsTheSpinRunDown()
+    {
+        TestEngine.Fresh();
+        Camera cam = Make<Camera>("camera");
+        cam.tag = "MainCamera";
+        cam.transform.position = new Vector3(0f, 10f, 0f);
+        cam.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+        Spin spin = Make<Spin>("top");
+        spin.radius = 200f;
+        spin.maxSpeed = 300f;
+        for (int a = 0; a <= 90; a += 30)
+            Mouse(new Vector3(360f + 100f * Mathf.Cos(a * Mathf.Deg2Rad), 640f + 100f * Mathf.Sin(a * Mathf.Deg2Rad), 0f), true);
+        Mouse(new Vector3(360f, 940f, 0f), true);
+        Mouse(new Vector3(360f, 940f, 0f), false);
+        for (int i = 0; i < 400; i++)
+            Host.Frame();
+        float yaw = spin.transform.eulerAngles.y;
+        Host.Frame();
+        Assert.Equal(yaw, spin.transform.eulerAngles.y);
     }
 
     [Fact]

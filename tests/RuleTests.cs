@@ -46,7 +46,9 @@ public class RuleTests
         Host.RegisterAsset("Spark", spark);
         UResourceManager.AddPoolItem(new UResourceItem("Effect", "Spark", spark, 2));
         UResourceManager.AddPoolItem(new UResourceItem("Drop", "Coin", spark, 1, true));
-        UResourceManager.StartLoad(null, null);
+        int firstLoads = 0, secondLoads = 0;
+        UResourceManager.StartLoad(null, () => firstLoads++);
+        Host.Frame();
         Host.Frame();
         GameObject a = UResourceManager.Spawn("Effect", "Spark");
         GameObject b = UResourceManager.Spawn("Effect", "Spark");
@@ -60,6 +62,22 @@ public class RuleTests
         Assert.True(c1 != null && c2 != null && c1 != c2 && c2.activeSelf);
         Assert.Null(UResourceManager.Spawn("Drop", "Gem"));
         Assert.Null(UResourceManager.Spawn("Nothing", "Coin"));
+        // A single-callback load replaces the callbacks of the load before it.
+        UResourceManager.StartLoad(null, () => secondLoads++);
+        Host.Frame();
+        Assert.Equal(new[] { 1, 1 }, new[] { firstLoads, secondLoads });
+    }
+
+    [Fact]
+    public void SortArrayPutsTheNearestFirstEvenWhenSquaredDistancesDifferByLessThanOne()
+    {
+        TestEngine.Fresh();
+        Transform[] points = { new GameObject("far").transform, new GameObject("near").transform, new GameObject("mid").transform };
+        points[0].position = new Vector3(1f, 0f, 0f);
+        points[1].position = new Vector3(0.5f, 0f, 0f);
+        points[2].position = new Vector3(0.9f, 0f, 0f);
+        Extension.SortArray(points, Vector3.zero);
+        Assert.Equal(new[] { "near", "mid", "far" }, points.Select(t => t.name));
     }
 
     [Fact]

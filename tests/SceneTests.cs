@@ -157,6 +157,40 @@ public class SceneTests
     }
 
     [Fact]
+    public void AZombieKilledInContactIsNotHitAgainWhenThePoolBringsItBack()
+    {
+        Driver driver = Start(() => MonsterPointerManager.instance.openSpawn = false);
+        Run(driver, "swipe 40 360 0.1");
+        Zombie zombie = MonsterPointerManager.instance.monsterPoints[0].CreateMonster().GetComponent<Zombie>();
+        zombie.Init(1f);
+        zombie.transform.position = driver.scene.player.transform.position;
+        Host.Frame();
+        zombie.ApplyDamage(new DamageInfo(100f, DamageType.AttackDamage, driver.scene.player.gameObject));
+        Host.Run(1f);
+        Assert.False(zombie.gameObject.activeSelf);
+        Assert.Same(zombie, MonsterPointerManager.instance.monsterPoints[0].CreateMonster().GetComponent<Zombie>());
+        zombie.Init(1f);
+        zombie.transform.position = new Vector3(10f, 0f, 0f);
+        Host.Run(1f);
+        Assert.Equal(30f, zombie.currentHealth);
+    }
+
+    [Fact]
+    public void AnIdleZombieFollowsWhenTheTopRollsAway()
+    {
+        Driver driver = Start(() => MonsterPointerManager.instance.openSpawn = false);
+        Run(driver, "swipe 40 360 0.1");
+        Zombie zombie = MonsterPointerManager.instance.monsterPoints[0].CreateMonster().GetComponent<Zombie>();
+        zombie.Init(100f);
+        zombie.transform.position = new Vector3(-2.5f, 0f, 0f);
+        Run(driver, "wait 0.5");
+        Assert.Equal(EnemyState.Idle, zombie.nextState);
+        Run(driver, "touch 700 640 1", "wait 2");
+        Assert.True(driver.scene.player.transform.position.x > 5f);
+        Assert.True(zombie.transform.position.x > 1f);
+    }
+
+    [Fact]
     public void ThreeQuickKillsShowTheComboDigitsForAWhile()
     {
         Driver driver = Start();
@@ -185,7 +219,8 @@ public class SceneTests
         Run(driver, "wait 20");
         Assert.Equal(Game_State.Game_Over, CommonDefine.CurrentGameState);
         string screen = Screen(driver);
-        Assert.Contains("RoundScore: 3", screen);
+        Assert.Contains("TotalScore: 3", screen);
+        Assert.Equal("3", GameOverPanel.instance.scoreText.text);
         Assert.Contains("NewBest: NEW BEST!", screen);
         Assert.Contains("RoundCoins: +0", screen);
         Assert.Contains("AgainButton", screen);
@@ -207,6 +242,7 @@ public class SceneTests
         ScoreManager.instance.AddTempScore(6);
         EndRound(driver.scene.player);
         Assert.Contains("NEW BEST", Screen(driver));
+        Assert.Contains("TotalScore: 11", Screen(driver));
         Assert.Equal(6, ScoreManager.instance.GetSingleHighScore());
         Assert.Equal(11, PlayerPrefs.GetInt("_Total_Score"));
     }
@@ -302,6 +338,8 @@ public class SceneTests
         string screen = Screen(driver);
         Assert.Equal(1, screen.Split("Equipped: EQUIPPED").Length - 1);
         Assert.Contains("Equip: EQUIP", screen);
+        Run(driver, "tap UpgradeTab");
+        Assert.Contains("Value: 165.0", Screen(driver));
     }
 
     [Fact]
@@ -337,7 +375,7 @@ public class SceneTests
         Run(driver, "swipe 40 360 0.1", "tap WindButton");
         Assert.NotNull(player.GetComponent<WindCutSkill>());
         Assert.Equal(attack * 3f, player.attackValue);
-        Assert.Equal(new Vector3(4f, 1f, 1f), player.damageCubeCollider.localScale);
+        Assert.Equal(new Vector3(2f, 1f, 1f), player.damageCubeCollider.localScale);
         Assert.True(player.isNoRestance);
         Assert.Contains("skill", MusicManager.instance.openAudioSource.oneShots.Select(c => c.name));
         SkillButtonUI skill = GameRunPanel.instance.windButton.GetComponent<SkillButtonUI>();
@@ -371,7 +409,7 @@ public class SceneTests
         string icon = Path.Combine(Path.GetTempPath(), "promo-icon-" + Guid.NewGuid().ToString("N") + ".png");
         File.WriteAllBytes(icon, new byte[] { 1, 2, 3 });
         TestEngine.Fresh();
-        Environment.SetEnvironmentVariable("GMGSDK_PROMOTIONS", "7|Other Game|" + icon);
+        Environment.SetEnvironmentVariable("GMGSDK_PROMOTIONS", "7|Other Game|file://" + icon);
         Driver driver = new Driver(MainScene.Build(), TextWriter.Null);
         Host.Run(0.5f);
         string screen = Screen(driver);
@@ -381,6 +419,8 @@ public class SceneTests
         Assert.True(Directory.GetFiles(Path.Combine(Application.persistentDataPath, "ImageCache")).Length > 0);
         Run(driver, "tap AdButton");
         Assert.Contains("click pos=1 id=7", GMGSDK.records);
+        // A tap on the detail panel before it has promotion data does nothing.
+        new GameObject("AdDetail").AddComponent<LTAdDetilUI>().OnClickAdButton();
     }
 
     [Fact]
