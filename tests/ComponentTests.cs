@@ -128,38 +128,51 @@ public class ComponentTests
         Assert.NotEqual(0f, shake.transform.eulerAngles.y);
     }
 
-    [Fact]
-    public void CircleDragSpinsTopInDragDirectionAndReleaseOnCubeWalksUntilEnemyNear()
+    /// <summary>A Spin top at the origin under a camera looking straight down.</summary>
+    static Spin TopUnderCamera(out Camera cam)
     {
-        TestEngine.Fresh();
-        Camera cam = Make<Camera>("camera");
+        cam = Make<Camera>("camera");
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(0f, 10f, 0f);
         cam.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
         Spin spin = Make<Spin>("top");
         spin.radius = 200f;
         spin.maxSpeed = 300f;
+        return spin;
+    }
+
+    /// <summary>The screen point at angle a (degrees) on a 100 px circle round the screen centre.</summary>
+    static Vector3 Round(float a)
+    {
+        return new Vector3(360f + 100f * Mathf.Cos(a * Mathf.Deg2Rad), 640f + 100f * Mathf.Sin(a * Mathf.Deg2Rad), 0f);
+    }
+
+    [Fact]
+    public void CircleDragSpinsTopInDragDirectionAndReleaseOnCubeWalksUntilEnemyNear()
+    {
+        TestEngine.Fresh();
+        Camera cam;
+        Spin spin = TopUnderCamera(out cam);
         Transform cube = Make<SphereCollider>("Cube").transform;
         cube.position = new Vector3(0f, 0f, 5f);
         GameObject enemy = Make<SphereCollider>("zombie").gameObject;
         enemy.tag = "Enemy";
         enemy.transform.position = new Vector3(0f, 0f, 3f);
-        System.Func<float, Vector3> round = a => new Vector3(360f + 100f * Mathf.Cos(a * Mathf.Deg2Rad), 640f + 100f * Mathf.Sin(a * Mathf.Deg2Rad), 0f);
         for (int a = 0; a <= 150; a += 30)
-            Mouse(round(a), true);
+            Mouse(Round(a), true);
         Assert.Equal(300f, spin.spinSpeed);
         float yaw = spin.transform.eulerAngles.y;
         for (int i = 0; i < 10; i++)
-            Mouse(round(150), false);
+            Mouse(Round(150), false);
         Assert.InRange(Mathf.DeltaAngle(yaw, spin.transform.eulerAngles.y), -60f, -20f);
         // A new drag turns the top by the drag itself again.
         yaw = spin.transform.eulerAngles.y;
         for (int a = 150; a >= 60; a -= 30)
-            Mouse(round(a), true);
+            Mouse(Round(a), true);
         Assert.InRange(Mathf.DeltaAngle(yaw, spin.transform.eulerAngles.y), 80f, 100f);
         yaw = spin.transform.eulerAngles.y;
         for (int i = 0; i < 10; i++)
-            Mouse(round(60), false);
+            Mouse(Round(60), false);
         Assert.InRange(Mathf.DeltaAngle(yaw, spin.transform.eulerAngles.y), 20f, 60f);
         Assert.Equal(Vector3.zero, spin.transform.position);
         Vector3 onCube = cam.WorldToScreenPoint(cube.position);
@@ -173,10 +186,10 @@ public class ComponentTests
         Assert.Equal(0f, spin.transform.position.x, 3);
         Vector3 shift = cam.WorldToScreenPoint(spin.transform.position) - new Vector3(360f, 640f, 0f);
         Assert.True(shift.y > 200f);
-        Mouse(round(360) + shift, false);
+        Mouse(Round(360) + shift, false);
         for (int a = 330; a >= 0; a -= 30)
         {
-            Mouse(round(a) + shift, true);
+            Mouse(Round(a) + shift, true);
             Assert.Equal(1, spin.direction);
         }
     }
@@ -185,15 +198,9 @@ public class ComponentTests
     public void CircleDragReleasedOutsideTheAreaLetsTheSpinRunDown()
     {
         TestEngine.Fresh();
-        Camera cam = Make<Camera>("camera");
-        cam.tag = "MainCamera";
-        cam.transform.position = new Vector3(0f, 10f, 0f);
-        cam.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-        Spin spin = Make<Spin>("top");
-        spin.radius = 200f;
-        spin.maxSpeed = 300f;
+        Spin spin = TopUnderCamera(out _);
         for (int a = 0; a <= 90; a += 30)
-            Mouse(new Vector3(360f + 100f * Mathf.Cos(a * Mathf.Deg2Rad), 640f + 100f * Mathf.Sin(a * Mathf.Deg2Rad), 0f), true);
+            Mouse(Round(a), true);
         Mouse(new Vector3(360f, 940f, 0f), true);
         Mouse(new Vector3(360f, 940f, 0f), false);
         for (int i = 0; i < 400; i++)
