@@ -45,12 +45,11 @@ public class EnemyManager : MonoBehaviour
         {
             for (int i = 0; i < enemyList.Count; i++)
             {
-                int j = i;
                 // Lookup is by list position, not by the ID field. _id 0 returns the first entry
                 // whatever its ID.
-                if (j == _id)
+                if (i == _id)
                 {
-                    return enemyList[j];
+                    return enemyList[i];
                 }
             }
         }

@@ -40,10 +40,8 @@ public class Gradient : BaseMeshEffect
 
         // Both bounds start at the first vertex and only widen, so the gradient spans this mesh's
         // own height.
-        UIVertex uiVertex = vertexList[0];
-        float bottomY = uiVertex.position.y;
-        UIVertex uiVertex2 = vertexList[0];
-        float topY = uiVertex2.position.y;
+        float bottomY = vertexList[0].position.y;
+        float topY = vertexList[0].position.y;
 
         for (int i = start; i < end; ++i)
         {
@@ -63,11 +61,11 @@ public class Gradient : BaseMeshEffect
 
         for (int i = start; i < end; ++i)
         {
-            UIVertex uiVertex3 = vertexList[i];
+            UIVertex uiVertex = vertexList[i];
             // With bottomY -50 and topY 50, a vertex at y 0 gets t = 0.5, halfway between
             // bottomColor and topColor. A flat mesh takes bottomColor.
-            uiVertex3.color = Color32.Lerp(bottomColor, topColor, uiElementHeight > 0 ? (uiVertex3.position.y - bottomY) / uiElementHeight : 0f);
-            vertexList[i] = uiVertex3;
+            uiVertex.color = Color32.Lerp(bottomColor, topColor, uiElementHeight > 0 ? (uiVertex.position.y - bottomY) / uiElementHeight : 0f);
+            vertexList[i] = uiVertex;
         }
     }
 }

@@ -31,7 +31,6 @@ public static class ImageUtil
 		// Loads again when not yet loaded or when the name cache is still empty.
 		if (!HasLoaded || imageCache.Count <= 0)
 		{
-			float timeBind = Time.realtimeSinceStartup;
 			AtlasMap[] atlasMaps = Resources.LoadAll<AtlasMap>("UIPrefabs/Atals/");
 			// When no atlas is found, both caches and HasLoaded are left as they were, so a later
 			// call tries again.
@@ -62,7 +61,6 @@ public static class ImageUtil
 				}
 			}
 
-			float timeBind2 = Time.realtimeSinceStartup;
 			HasLoaded = true;
 		}
     }
@@ -78,7 +76,6 @@ public static class ImageUtil
             yield break;
         }
             
-        float timeBind = Time.realtimeSinceStartup;
         AtlasMap[] atlasMaps = Resources.LoadAll<AtlasMap>("UIPrefabs/Atals/");
         yield return 1;
         
@@ -108,7 +105,6 @@ public static class ImageUtil
             yield return 1;
         }
 
-        float timeBind2 = Time.realtimeSinceStartup;
         HasLoaded = true;
         yield return 1;
 

@@ -170,8 +170,7 @@ public class MonsterPointerManager : MonoBehaviour
 			// Walks backwards because Zombie.Clear calls RemoveInActiveMonster, which removes
 			// entries from this list during the loop.
 			for (int i = monsterList.Count - 1; i >= 0; i--) {
-				int j = i;
-				monsterList [j].GetComponent<Zombie> ().Clear ();
+				monsterList [i].GetComponent<Zombie> ().Clear ();
 			}
 		}
 		// Only the spawn point index resets; waveIndex and currentZombieNum keep their values.

@@ -63,11 +63,9 @@ public class RoleManager : MonoBehaviour
         {
             for (int i = 0; i < roleList.Count; i++)
             {
-                int index = i;
-
-                if (index == _id)
+                if (i == _id)
                 {
-                    return roleList[index];
+                    return roleList[i];
                 }
             }
         }

@@ -286,8 +286,7 @@ public class Zombie : MonoBehaviour
 			ContactPoint cp = currentCollision.contacts[0];
 
 			Quaternion rotate = Quaternion.FromToRotation(Vector3.up,cp.normal);
-			Quaternion zj; 
-			zj = new Quaternion();
+			Quaternion zj = new Quaternion();
 
 			if(cp.normal.x >= 0.1f){
 				Vector3 result = new Vector3(0,rotate.eulerAngles.y - 180,0);
