@@ -18,7 +18,7 @@ public class Follower : MonoBehaviour {
     private float spinSpeed = 200.0f;
     void Start () {
         moveControl = GetComponent<Player>();
-        controller = (CharacterController)GetComponent<CharacterController>();
+        controller = GetComponent<CharacterController>();
 	    // Puts the target on this object's x and z, keeping the target's height, so there is no
 	    // leftover distance to walk when spinning starts.
 	    target.transform.position = new Vector3(transform.position.x, target.transform.position.y, transform.position.z);

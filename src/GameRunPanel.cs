@@ -126,7 +126,7 @@ public class GameRunPanel : MonoBehaviour {
         _targetPoint.x *= 720f / Screen.width;
         _targetPoint.y *= 1280f / Screen.height;
 
-        float _ratio = (float)Screen.height / 1280f;
+        float _ratio = Screen.height / 1280f;
         Vector3 _curPoint = new Vector2(_targetPoint.x - (Screen.width / _ratio) * 0.5f, _targetPoint.y - 640);
         tempCoinImage.localPosition = _curPoint;
 

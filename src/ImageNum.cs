@@ -77,7 +77,7 @@ public class ImageNum : MonoBehaviour
 			// destroyed, when shorter numbers follow.
 			if (i >= m_listSprite.Count)
 			{
-				Image image = Image.Instantiate(m_listSprite[0]) as Image;
+				Image image = Image.Instantiate(m_listSprite[0]);
 				image.transform.SetParent(m_listSprite[0].transform.parent);
 				image.transform.localScale = m_listSprite[0].transform.localScale;
 				image.transform.localRotation = m_listSprite[0].transform.localRotation;

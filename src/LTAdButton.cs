@@ -21,7 +21,7 @@ public class LTAdButton : MonoBehaviour, IDownTexture {
         // visible.
         if (adType != LTADButtonType.按钮跳转)
         {
-            this.btnObj = this.transform.transform.GetChild(0).gameObject;
+            this.btnObj = this.transform.GetChild(0).gameObject;
             Button btn = btnObj.GetComponent<Button>();
             btn.onClick.AddListener(this.OnClick);
 
@@ -36,7 +36,7 @@ public class LTAdButton : MonoBehaviour, IDownTexture {
             base.gameObject.SetActive(false);
             return;
         }
-        this.btnObj = this.transform.transform.GetChild(0).gameObject;
+        this.btnObj = this.transform.GetChild(0).gameObject;
         Button btn1 = btnObj.GetComponent<Button>();
         btn1.onClick.AddListener(this.OnClick);
 

@@ -177,7 +177,7 @@ public class UResourceManager : Singleton<UResourceManager>
     private static float GetLoadingPercent()
     {
         // Divides by the total counted at StartLoad; with nothing pending the load is complete.
-        return totalLoadCount == 0 ? 1f : ((float)loadedCount) / ((float)totalLoadCount);
+        return totalLoadCount == 0 ? 1f : (float)loadedCount / totalLoadCount;
     }
 
     /// <summary>
@@ -272,7 +272,7 @@ public class UResourceManager : Singleton<UResourceManager>
     /// <param name="key">键名称</param>
     private static void Instantiate(GameObject prefab, string groupName, string key)
     {
-        GameObject obj = GameObject.Instantiate(prefab) as GameObject;
+        GameObject obj = GameObject.Instantiate(prefab);
 
         stringBuilder.Clear();
         // The name gets the form "name TAG:group_key" so that ReSpawn can work out group and key
