@@ -102,19 +102,19 @@ public static class Extension {
     /// <summary>
     /// 从两个区间里获取不连续性的数值
     /// </summary>
-    /// <param name="_minersMin"></param>
-    /// <param name="_minersMax"></param>
-    /// <param name="_maximunMin"></param>
-    /// <param name="_maximunMax"></param>
+    /// <param name="_lowerMin"></param>
+    /// <param name="_lowerMax"></param>
+    /// <param name="_upperMin"></param>
+    /// <param name="_upperMax"></param>
     /// <returns></returns>
-    public static float GetRandomFromNotContinueNum(float _minersMin,float _minersMax,float _maximunMin,float _maximunMax)
+    public static float GetRandomFromNotContinueNum(float _lowerMin,float _lowerMax,float _upperMin,float _upperMax)
     {
         // Draws across the whole span, from the low range's minimum to the high range's maximum.
         // Unity's float Random.Range includes both ends.
-        var temp = Random.Range(_minersMin, _maximunMax);
-        if(temp>=_minersMax&&temp<=_maximunMin)
+        var temp = Random.Range(_lowerMin, _upperMax);
+        if(temp>=_lowerMax&&temp<=_upperMin)
         {
-            return GetRandomFromNotContinueNum(_minersMin, _minersMax, _maximunMin, _maximunMax);
+            return GetRandomFromNotContinueNum(_lowerMin, _lowerMax, _upperMin, _upperMax);
         }
         return temp;
     }

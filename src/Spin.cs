@@ -11,7 +11,7 @@ public class Spin : MonoBehaviour
     private float moveSpeed;//移动速度
     private float currentMoveSpeed;//当前移动速度
     public float spinSpeed;//旋转速度
-    private float preveDeltaTime;
+    private float prevTime;
     private float newSpinSpeed;
     public float speedDecRate = 1f;
     public float radius;//区域
@@ -78,7 +78,7 @@ public class Spin : MonoBehaviour
                 prevPos = pos;
                 // A release inside the area records the time and position that the next drag
                 // measures from.
-                preveDeltaTime = Time.time;
+                prevTime = Time.time;
             }
             else
             {
@@ -97,7 +97,7 @@ public class Spin : MonoBehaviour
                 // Angular speed in degrees per second since the last recorded release. For
                 // example, 30 degrees over 0.1 s gives 300. It accumulates into spinSpeed up to
                 // maxSpeed.
-                newSpinSpeed = angleVel / (Time.time - preveDeltaTime);
+                newSpinSpeed = angleVel / (Time.time - prevTime);
 
                 spinSpeed += newSpinSpeed;
 

@@ -659,10 +659,10 @@ public class UResourceManager : Singleton<UResourceManager>
     /// </summary>
     public static GameObject DynamicSpawn(UResourceItem itemData)
     {
-        UResourceItem item1 = GetPoolItemByType(itemData.groupName, itemData.key);
+        UResourceItem item = GetPoolItemByType(itemData.groupName, itemData.key);
 
         //池中未声明该对象
-        if (item1 == null)
+        if (item == null)
         {
             AddPoolItem(itemData);
         }

@@ -63,7 +63,7 @@ public class Zombie : MonoBehaviour
 	/// Called on every spawn from the pool; it resets state, re-enables the colliders and sets
 	/// health = base HP * wave ratio.
 	/// </summary>
-	public void Init (float hpRadio)
+	public void Init (float hpRatio)
 	{
 		enemyInfo = EnemyManager.instance.GetEnemyInfoByID (0);
 
@@ -83,7 +83,7 @@ public class Zombie : MonoBehaviour
 		nextState = EnemyState.Move;
 		thisCollider.enabled = true;
 		controller.enabled = true;
-		currentHealth = enemyInfo.HP * hpRadio;
+		currentHealth = enemyInfo.HP * hpRatio;
 	}
 
 	void Update ()
@@ -219,8 +219,8 @@ public class Zombie : MonoBehaviour
 		//转向
 		Vector3 temp = player.position - model.transform.position;
 		// Keeps the model's own X tilt and takes yaw and roll from the look direction.
-		Vector3 vSpeed = new Vector3(model.transform.eulerAngles.x, Quaternion.LookRotation (temp).eulerAngles.y, Quaternion.LookRotation (temp).eulerAngles.z);
-		model.transform.rotation = Quaternion.Slerp (model.transform.rotation, Quaternion.Euler(vSpeed), Time.deltaTime * currentRotateSpeed);
+		Vector3 lookAngles = new Vector3(model.transform.eulerAngles.x, Quaternion.LookRotation (temp).eulerAngles.y, Quaternion.LookRotation (temp).eulerAngles.z);
+		model.transform.rotation = Quaternion.Slerp (model.transform.rotation, Quaternion.Euler(lookAngles), Time.deltaTime * currentRotateSpeed);
 	}
 
 	private void MoveToPosition ()
@@ -286,11 +286,11 @@ public class Zombie : MonoBehaviour
 			ContactPoint cp = currentCollision.contacts[0];
 
 			Quaternion rotate = Quaternion.FromToRotation(Vector3.up,cp.normal);
-			Quaternion zj = new Quaternion();
+			Quaternion turnRotation = new Quaternion();
 
 			if(cp.normal.x >= 0.1f){
 				Vector3 result = new Vector3(0,rotate.eulerAngles.y - 180,0);
-				zj.eulerAngles = result;
+				turnRotation.eulerAngles = result;
 			}else if(cp.normal.x < 0.1f && cp.normal.x > -0.1f){
 				Vector3 result;
 				if(cp.normal.z > 0){
@@ -299,10 +299,10 @@ public class Zombie : MonoBehaviour
 				}else{
 					result = new Vector3 (0, rotate.eulerAngles.y - 90, 0);
 				}
-				zj.eulerAngles = result;
+				turnRotation.eulerAngles = result;
 			}else{
 				Vector3 result = new Vector3 (0, rotate.eulerAngles.y, 0);
-				zj.eulerAngles = result;
+				turnRotation.eulerAngles = result;
 			}
 		}	
 	}
